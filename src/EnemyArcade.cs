@@ -23,6 +23,7 @@ public class EnemyArcade : MonoBehaviour
     public void Initialisation(int life)
     {
         manager = GameObject.Find("GameManager").GetComponent<GameManagerArcade>();
+        this.life = life;
         fictiveLife = life;
         // Experience grows with the wave count. For example, an enemy initialised during wave 5
         // gives 5*2+2 = 12 exp.
