@@ -37,6 +37,7 @@ while ((line = Console.ReadLine()) != null)
                 break;
             case "button":
                 Press(words[1]);
+                ArcadeScene.Play(1 / 60f);
                 break;
             default:
                 Console.WriteLine($"unknown command: {words[0]}");
