@@ -38,7 +38,8 @@ public class EnemyArcade : MonoBehaviour
             GetComponent<UIBossLife>().setLifeUI();
         }
 
-        if (life <= 0)
+        // Only the hit that takes life to zero or below kills, not a later hit in the same frame.
+        if (life <= 0 && life + damage > 0)
         {
             // The enemy leaves its zone list before it is destroyed, so target searches never
             // return a destroyed enemy from that list.

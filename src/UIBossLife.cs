@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Scales the boss health bar along x and opens the boss upgrade choice when the bar is destroyed.
+/// Scales the boss health bar along x and opens the boss upgrade choice when the boss dies.
 /// </summary>
 public class UIBossLife : MonoBehaviour
 {
@@ -24,6 +24,10 @@ public class UIBossLife : MonoBehaviour
 
     private void OnDestroy()
     {
-        GameObject.Find("GameManager").gameObject.GetComponent<GameManagerArcade>().uiUpgrade.SelectUpgradeBoss();
+        // Only the boss's death opens the choice, not the scene's unload or the application's quit.
+        if (boss.life <= 0)
+        {
+            GameObject.Find("GameManager").gameObject.GetComponent<GameManagerArcade>().uiUpgrade.SelectUpgradeBoss();
+        }
     }
 }
