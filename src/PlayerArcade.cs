@@ -461,25 +461,24 @@ public class PlayerArcade : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the nearest enemy with positive fictiveLife, or null. The values compared are plain
-    /// distances despite the variable's name.
+    /// Returns the nearest enemy with positive fictiveLife, or null.
     /// </summary>
     EnemyArcade GetClosestEnemy(List<EnemyArcade> enemyList)
     {
         if (enemyList.Count > 0)
         {
             EnemyArcade closestEnemy = null;
-            float minDistanceSqr = Mathf.Infinity;
+            float minDistance = Mathf.Infinity;
 
-            foreach (EnemyArcade enemyGo in enemyList)
+            foreach (EnemyArcade enemy in enemyList)
             {
-                if (enemyGo.fictiveLife > 0)
+                if (enemy.fictiveLife > 0)
                 {
-                    float distance = Vector3.Distance(transform.position, enemyGo.transform.position);
-                    if (distance < minDistanceSqr)
+                    float distance = Vector3.Distance(transform.position, enemy.transform.position);
+                    if (distance < minDistance)
                     {
-                        closestEnemy = enemyGo;
-                        minDistanceSqr = distance;
+                        closestEnemy = enemy;
+                        minDistance = distance;
                     }
                 }
             }
