@@ -401,7 +401,7 @@ public class PlayerArcade : MonoBehaviour
             {
                 enemiesNearBy.AddRange(manager.miniQuad[x - 1, y].GetComponent<MiniQuad>().listEnemy);
                 enemiesNearBy.AddRange(manager.miniQuad[x - 1, y - 1].GetComponent<MiniQuad>().listEnemy);
-                enemiesNearBy.AddRange(manager.miniQuad[x, y + -1].GetComponent<MiniQuad>().listEnemy);
+                enemiesNearBy.AddRange(manager.miniQuad[x, y - 1].GetComponent<MiniQuad>().listEnemy);
                 if (enemiesNearBy.Count > 0)
                 {
                     return GetClosestEnemy(enemiesNearBy);
@@ -422,8 +422,8 @@ public class PlayerArcade : MonoBehaviour
         }
         else if (y == 8 && x != 0 && x != 8)
         {
-            enemiesNearBy.AddRange(manager.miniQuad[x - 1, y + -1].GetComponent<MiniQuad>().listEnemy);
-            enemiesNearBy.AddRange(manager.miniQuad[x, y + -1].GetComponent<MiniQuad>().listEnemy);
+            enemiesNearBy.AddRange(manager.miniQuad[x - 1, y - 1].GetComponent<MiniQuad>().listEnemy);
+            enemiesNearBy.AddRange(manager.miniQuad[x, y - 1].GetComponent<MiniQuad>().listEnemy);
             enemiesNearBy.AddRange(manager.miniQuad[x + 1, y - 1].GetComponent<MiniQuad>().listEnemy);
             enemiesNearBy.AddRange(manager.miniQuad[x - 1, y].GetComponent<MiniQuad>().listEnemy);
             enemiesNearBy.AddRange(manager.miniQuad[x + 1, y].GetComponent<MiniQuad>().listEnemy);
