@@ -17,7 +17,7 @@ public class EnemyBasicMoveArcade : MonoBehaviour
 
     void Start()
     {
-        player = GameObject.Find("Player").gameObject;
+        player = GameObject.Find("Player");
         manager = GameObject.Find("GameManager").GetComponent<GameManagerArcade>();
 
         // The integer division steps the speed up every 5 waves. For example, wave 12 gives 1.5 +

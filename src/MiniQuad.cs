@@ -16,7 +16,7 @@ public class MiniQuad : MonoBehaviour
 
     void Start()
     {
-        gameManager = GameObject.Find("GameManager").gameObject.GetComponent<GameManagerArcade>();
+        gameManager = GameObject.Find("GameManager").GetComponent<GameManagerArcade>();
     }
 
     private void OnTriggerEnter2D(Collider2D collision)

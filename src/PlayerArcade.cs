@@ -325,7 +325,7 @@ public class PlayerArcade : MonoBehaviour
     {
         // The bar assumes a maximum of 10 life and turns red at 3 or below.
         imgLife.color = life > 3 ? Color.green : Color.red;
-        imgLife.fillAmount = (float)life / 10f;
+        imgLife.fillAmount = life / 10f;
     }
 
     /// <summary>

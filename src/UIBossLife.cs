@@ -27,7 +27,7 @@ public class UIBossLife : MonoBehaviour
         // Only the boss's death opens the choice, not the scene's unload or the application's quit.
         if (boss.life <= 0)
         {
-            GameObject.Find("GameManager").gameObject.GetComponent<GameManagerArcade>().uiUpgrade.SelectUpgradeBoss();
+            GameObject.Find("GameManager").GetComponent<GameManagerArcade>().uiUpgrade.SelectUpgradeBoss();
         }
     }
 }
