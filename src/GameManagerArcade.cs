@@ -71,7 +71,7 @@ public class GameManagerArcade : MonoBehaviour
         waveSpawned = 0;
 
         // Starting at the interval makes the first wave spawn on the first frame.
-        elapsedTime = 15;
+        elapsedTime = spawnInterval;
 
         exp = 0;
         level = 0;
