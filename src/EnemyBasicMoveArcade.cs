@@ -34,8 +34,8 @@ public class EnemyBasicMoveArcade : MonoBehaviour
     {
         if (accurateFollow)
         {
-            Vector3 vector = (player.transform.position - transform.position).normalized; 
-            transform.Translate(vector * speed * Time.deltaTime);
+            Vector3 direction = (player.transform.position - transform.position).normalized; 
+            transform.Translate(direction * speed * Time.deltaTime);
         }
         else
         {

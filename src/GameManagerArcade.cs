@@ -108,10 +108,10 @@ public class GameManagerArcade : MonoBehaviour
         spawnYMax = y + 3 < 9 ? y + 3 : y - 3;
 
         // Range(0, 3) with integers returns 0, 1 or 2.
-        int switchInt = Random.Range(0, 3);
+        int side = Random.Range(0, 3);
 
         
-        switch (switchInt)
+        switch (side)
         {
             case 0:
                 posY = spawnYMin;
@@ -131,7 +131,7 @@ public class GameManagerArcade : MonoBehaviour
         for (int i = 0; i < nbEnemyToSpawn; i++)
         {
 
-            switch (switchInt)
+            switch (side)
             {
                 case 0:
                     posX = Random.Range(spawnXMin, spawnXMax);

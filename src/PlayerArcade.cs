@@ -246,8 +246,8 @@ public class PlayerArcade : MonoBehaviour
                             {
                                 Vector3 directionToTarget = (target.gameObject.transform.position - transform.position).normalized;
                                 // The breath spawns 4 units from the player toward the target.
-                                Vector3 offset = transform.position + (directionToTarget * 4);
-                                Instantiate(souffleDraconiqueGo, offset, Quaternion.identity).GetComponent<SouffleDraconiqueArcade>().Initialisation(target.gameObject, damage, transform.position);
+                                Vector3 spawnPosition = transform.position + (directionToTarget * 4);
+                                Instantiate(souffleDraconiqueGo, spawnPosition, Quaternion.identity).GetComponent<SouffleDraconiqueArcade>().Initialisation(target.gameObject, damage, transform.position);
                                 elapsedTimeSouffleDraconique = 0;
                             }
                         }
